@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Behaves exactly as EnemyController, and only the type differs.
+/// </summary>
+public class EyebotController : EnemyController
+{
+}
