@@ -102,7 +102,7 @@ public class CharacterManager : Mingleton<CharacterManager>
                     {
                         // Index 0 is measured on its own here, while ClosestFromList starts from
                         // index 1 by default.
-                        if ((closest == null && entry2.Value.Count > 0) || entry2.Value.Count == 1)
+                        if (entry2.Value.Count > 0)
                         {
                             if (entry2.Value[0] != me)
                             {
@@ -115,10 +115,7 @@ public class CharacterManager : Mingleton<CharacterManager>
                             }
 
                         }
-                        else
-                        {
-                            closest = ClosestFromList(me, entry2.Value, closest);
-                        }
+                        closest = ClosestFromList(me, entry2.Value, closest);
                     }
                 }
             }
@@ -126,7 +123,7 @@ public class CharacterManager : Mingleton<CharacterManager>
             {
                 if (nonInteractible)
                 {
-                    closest = closest = ClosestFromList(me, _characterRegistry[PlayerRace.NonInteractible][PlayerType.BadGuy], closest, 1, true);
+                    closest = closest = ClosestFromList(me, _characterRegistry[PlayerRace.NonInteractible][PlayerType.BadGuy], closest, 0, true);
                 }
             }
         }

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// A MonoBehaviour singleton: the last one to wake is the one read as Mingleton&lt;T&gt;.Instance.
+/// </summary>
+public class Mingleton<T> : MonoBehaviour where T : MonoBehaviour
+{
+    public static T Instance { get; protected set; }
+
+    protected virtual void Awake()
+    {
+        Instance = this as T;
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// A waypoint that AI fighters detour to when they give up or get stuck. It registers as
+/// non-interactible and stands still.
+/// </summary>
+public class NonInteractibleController : PlayerController
+{
+    protected override void Start()
+    {
+        Mingleton<CharacterManager>.Instance.RegisterCharacter(this, true);
+        _cs = Mingleton<CameraScroller>.Instance;
+    }
+
+    protected override void Update()
+    {
+    }
+}
