@@ -242,6 +242,7 @@ namespace UnityEngine
             }
             _coroutines.Clear();
             _touching.Clear();
+            GUI.Drawn.Clear();
             BuildScene(scene);
         }
 
@@ -267,11 +268,12 @@ namespace UnityEngine
         {
             Dictionary<Object, Object> clones = new Dictionary<Object, Object>();
             GameObject root = CloneTree(original, null, clones);
+            root.name = original.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in clones.Where(p => p.Key is Component && !(p.Key is Transform)))
             {
                 for (Type t = pair.Key.GetType(); t != typeof(Object); t = t.BaseType)
                 {
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => (f.Attributes & FieldAttributes.NotSerialized) == 0))
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => !f.IsDefined(typeof(NonSerializedAttribute), false)))
                     {
                         object value = f.GetValue(pair.Key);
                         f.SetValue(pair.Value, value is Object o && clones.TryGetValue(o, out Object clone) ? clone : value);

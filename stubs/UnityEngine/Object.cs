@@ -38,7 +38,7 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return Engine.Objects.SelectMany(o => o._components).OfType<T>().Where(c => c).ToArray();
+            return Engine.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o._components).OfType<T>().Where(c => c).ToArray();
         }
 
         /// <summary>
