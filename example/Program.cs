@@ -94,7 +94,7 @@ public static class Host
 
     /// <summary>
     /// The animator controller's part, after each frame: Fall gives FALL; Hurt plays Hurt; a clip
-    /// plays to its end; Block held gives Block; Attack plays Attack1 (events Attack01 as it starts,
+    /// plays to its end, but the fighter's next action cuts Hurt short; Block held gives Block; Attack plays Attack1 (events Attack01 as it starts,
     /// NotAttack01 as it ends); Projectile plays Projectile (event FireLaserEyes); else Walk while
     /// Speed is above 0, or Idle.
     /// </summary>
@@ -121,9 +121,9 @@ public static class Host
             played.time += FrameTime;
 
             bool playing = Clips.Contains(played.state) && played.time < ClipTime;
-            string next = a.GetBool("Fall") ? "FALL" : a.GetBool("Hurt") ? "Hurt" : playing ? played.state
+            string next = a.GetBool("Fall") ? "FALL" : a.GetBool("Hurt") ? "Hurt" : playing && played.state != "Hurt" ? played.state
                 : a.GetBool("Block") ? "Block" : a.GetBool("Attack") ? "Attack1" : a.GetBool("Projectile") ? "Projectile"
-                : a.GetFloat("Speed") > 0 ? "Walk" : "Idle";
+                : playing ? played.state : a.GetFloat("Speed") > 0 ? "Walk" : "Idle";
             if (next != played.state || (!playing && Clips.Contains(next)))
             {
                 Leave(a, played.state);
