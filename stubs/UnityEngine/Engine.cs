@@ -1,4 +1,4 @@
-// A plain stand-in for the Unity engine's player loop: the running scene and its frames, written
+// A plain stand-in for the Unity engine's API: the player loop, the running scene and its frames, written
 // from the game's calls; it is not the engine. The example host calls Step once a frame.
 using System;
 using System.Collections;
