@@ -22,7 +22,6 @@ public static class Host
     public static int Frame;
 
     private static readonly string[] Clips = { "Attack1", "Projectile", "Hurt" };
-    private static readonly string[] States = { "Idle", "Walk", "Block", "Projectile", "Attack1", "Hurt", "FALL" };
     private static readonly Dictionary<Animator, (string state, float time)> _played = new Dictionary<Animator, (string, float)>();
 
     static Host()
@@ -94,9 +93,9 @@ public static class Host
 
     /// <summary>
     /// The animator controller's part, after each frame: Fall gives FALL; Hurt plays Hurt; a clip
-    /// plays to its end, but the fighter's next action cuts Hurt short; Block held gives Block; Attack plays Attack1 (events Attack01 as it starts,
-    /// NotAttack01 as it ends); Projectile plays Projectile (event FireLaserEyes); else Walk while
-    /// Speed is above 0, or Idle.
+    /// plays to its end, but the fighter's next action cuts Hurt short; Block held gives Block;
+    /// Attack plays Attack1 (events Attack01 as it starts, NotAttack01 as it ends); Projectile
+    /// plays Projectile (event FireLaserEyes); else Walk while Speed is above 0, or Idle.
     /// </summary>
     private static void Animate()
     {
@@ -108,7 +107,7 @@ public static class Host
             {
                 // A script played a state (FALL) or the animator is new.
                 Leave(a, played.state);
-                played = (States.FirstOrDefault(s => Animator.StringToHash(s) == hash) ?? "Idle", 0);
+                played = (Scenes.StateNames.FirstOrDefault(s => Animator.StringToHash(s) == hash) ?? "Idle", 0);
             }
             else if (played.time == 0 && played.state == "Attack1")
             {

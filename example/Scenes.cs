@@ -13,6 +13,10 @@ public static class Scenes
 {
     public static string Current;
     public static readonly List<PlayerController> Fighters = new List<PlayerController>();
+    /// <summary>
+    /// The animator controller's states, in the order of the fighters' _characterStates.
+    /// </summary>
+    public static readonly string[] StateNames = { "Idle", "Walk", "Block", "Projectile", "Attack1", "Hurt", "FALL" };
 
     public static void Build(string scene)
     {
@@ -135,12 +139,11 @@ public static class Scenes
         Child("Splatter 2", blood, Vector3.zero).SetActive(false);
 
         PlayerController.CharacterState[] states = new PlayerController.CharacterState[7];
-        string[] names = { "Idle", "Walk", "Block", "Projectile", "Attack1", "Hurt", "FALL" };
         PlayerController.States[] values = { PlayerController.States.Idle, PlayerController.States.Walk, PlayerController.States.Block,
             PlayerController.States.Projectile, PlayerController.States.Attack1, PlayerController.States.Hurt, PlayerController.States.Fall };
         for (int i = 0; i < states.Length; i++)
         {
-            states[i] = new PlayerController.CharacterState { AnimatorStateName = names[i], State = values[i] };
+            states[i] = new PlayerController.CharacterState { AnimatorStateName = StateNames[i], State = values[i] };
         }
         Set(pc, "_player", model, "_attack1", attack1, "_meleColliders", new[] { Sphere(fist, 0.4f) }, "_damageReceiver", receiver,
             "_bloodSplatter", blood.AddComponent<BloodSplatter>(), "_cineCam", cam, "_characterStates", states,
