@@ -211,9 +211,9 @@ public abstract class PlayerController : MonoBehaviour
         _anim.SetBool("Hurt", false);
         _hp--;
         _bloodSplatter.NextSplatter(hitPoint, normal);
-        // At 0 hp the fighter is knocked down and dies; disabling stops Update, but the coroutines
-        // keep running.
-        if (_hp < 1)
+        // The hit that takes the last hp knocks the fighter down and kills it, once even when two
+        // hits land in the same frame; disabling stops Update, but the coroutines keep running.
+        if (_hp == 0)
         {
             StartCoroutine(KnockedDown());
             StartCoroutine(Die());

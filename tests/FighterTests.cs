@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -109,6 +110,22 @@ public class FighterTests
 
         Game.Play("20");
         Assert.True(eyebot == null);
+    }
+
+    [Fact]
+    public void TwoHitsInOneFrameOnTheLastHpKillOnce()
+    {
+        Game.Load("Intro");
+        Game.Play("");
+        PlayerController eyebot = Game.Fighter("Eyebot");
+        Scenes.Set(eyebot, "_hp", 1);
+        DamageReporter receiver = (DamageReporter)Scenes.Get(eyebot, "_damageReceiver");
+        // Two fists land in the same frame.
+        receiver.Damage(Vector3.zero, Vector3.zero);
+        receiver.Damage(Vector3.zero, Vector3.zero);
+        string log = Game.Logged(() => Game.Play(""));
+        // Die scrolls the camera, logging the fighters it will wake.
+        Assert.Single(Regex.Matches(log, "_activateThese.Count"));
     }
 
     [Fact]
