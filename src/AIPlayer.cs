@@ -209,13 +209,13 @@ public class AIPlayer : MonoBehaviour
     protected void VerifyTarget()
     {
         // Unity's bool test is false for a destroyed target as well as null, so a dead target is
-        // replaced.
+        // replaced. With no target found, the distance stays out of every range.
         if (!_target)
         {
             _target = Mingleton<CharacterManager>.Instance.GetTarget(_pc);
         }
 
-        _targetDistance = Vector3.Distance(transform.position, _target.transform.position);
+        _targetDistance = (_target) ? Vector3.Distance(transform.position, _target.transform.position) : float.PositiveInfinity;
     }
 
     protected void ReleaseBools()

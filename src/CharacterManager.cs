@@ -75,7 +75,10 @@ public class CharacterManager : Mingleton<CharacterManager>
     {
         PlayerController target = NearestTarget((pc.IsEnemy) ? PlayerType.GoodGuy : PlayerType.BadGuy, pc, nonInteractible);
             
-        target.MyAttacker = pc;
+        if (target != null)
+        {
+            target.MyAttacker = pc;
+        }
         
         return target;
     }

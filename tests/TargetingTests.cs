@@ -31,4 +31,16 @@ public class TargetingTests
         Assert.Equal("Name: Waypoint\nDistance: " + Vector3.Distance(player.transform.position, Game.At("Waypoint")) + "\n",
             printed.Replace("\r", ""));
     }
+
+    [Fact]
+    public void AnAIWithNoOneToFightStandsStill()
+    {
+        Game.Load("Intro");
+        // On the player's side, while Eyebot 2 waits, no bad guy is registered.
+        Scenes.Set(Game.Fighter("Eyebot"), "_isEnemy", false);
+        Vector3 at = Game.At("Eyebot");
+        string log = Game.Logged(() => Game.Play("10"));
+        Assert.DoesNotContain("Exception", log);
+        Assert.Equal(at, Game.At("Eyebot"));
+    }
 }
