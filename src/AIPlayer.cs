@@ -191,7 +191,7 @@ public class AIPlayer : MonoBehaviour
         if(_attackSuspendDuration > 0.0f)
         {
             _pc.TimeAttacking = 0;
-            _pc.TimeSinceLastDamage = 0;
+            _target.TimeSinceLastDamage = 0;
             return;
         }
         // It gives up after attacking for AIGiveUpTime while the target has gone as long
