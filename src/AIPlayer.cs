@@ -73,7 +73,7 @@ public class AIPlayer : MonoBehaviour
             _correcting = false;
             _pc.TimeAttacking = 0;
             _target.TimeSinceLastDamage = 0;
-            _target = Mingleton<CharacterManager>.Instance.GetTarget(_pc);
+            _target = Singleton<CharacterManager>.Instance.GetTarget(_pc);
         }
     }
 
@@ -202,7 +202,7 @@ public class AIPlayer : MonoBehaviour
         {
             _pc.AIStuck = false;
             _correcting = true;
-            _target = Mingleton<CharacterManager>.Instance.GetTarget(_pc, true);
+            _target = Singleton<CharacterManager>.Instance.GetTarget(_pc, true);
         }
     }
 
@@ -212,7 +212,7 @@ public class AIPlayer : MonoBehaviour
         // replaced. With no target found, the distance stays out of every range.
         if (!_target)
         {
-            _target = Mingleton<CharacterManager>.Instance.GetTarget(_pc);
+            _target = Singleton<CharacterManager>.Instance.GetTarget(_pc);
         }
 
         _targetDistance = (_target) ? Vector3.Distance(transform.position, _target.transform.position) : float.PositiveInfinity;

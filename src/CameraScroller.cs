@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class CameraScroller : Mingleton<CameraScroller>
+public class CameraScroller : Singleton<CameraScroller>
 {
     [SerializeField] protected float _lerpSpeed = 1.0f;
 

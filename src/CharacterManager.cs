@@ -5,7 +5,7 @@ using UnityEngine;
 /// Registry of fighters grouped by who controls them and by side, used to find each fighter's
 /// nearest opponent.
 /// </summary>
-public class CharacterManager : Mingleton<CharacterManager>
+public class CharacterManager : Singleton<CharacterManager>
 {
     protected enum PlayerRace
     {

@@ -8,8 +8,8 @@ public class NonInteractibleController : PlayerController
 {
     protected override void Start()
     {
-        Mingleton<CharacterManager>.Instance.RegisterCharacter(this, true);
-        _cs = Mingleton<CameraScroller>.Instance;
+        Singleton<CharacterManager>.Instance.RegisterCharacter(this, true);
+        _cs = Singleton<CameraScroller>.Instance;
     }
 
     protected override void Update()

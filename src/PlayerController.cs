@@ -166,8 +166,8 @@ public abstract class PlayerController : MonoBehaviour
 
     protected virtual void Start()
     {
-        Mingleton<CharacterManager>.Instance.RegisterCharacter(this, false);
-        _cs = Mingleton<CameraScroller>.Instance;
+        Singleton<CharacterManager>.Instance.RegisterCharacter(this, false);
+        _cs = Singleton<CameraScroller>.Instance;
     }
 
     /// <summary>

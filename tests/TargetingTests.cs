@@ -22,7 +22,7 @@ public class TargetingTests
         }
         Game.Play("");
 
-        CharacterManager cm = Mingleton<CharacterManager>.Instance;
+        CharacterManager cm = Singleton<CharacterManager>.Instance;
         Assert.Same(near, cm.GetTarget(player));
         Assert.Same(allies[0], cm.GetTarget(near));
         Assert.Same(Game.Fighter("Waypoint"), cm.GetTarget(near, true));

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A MonoBehaviour singleton: the last one to wake is the one read as Mingleton&lt;T&gt;.Instance.
+/// A MonoBehaviour singleton: the last one to wake is the one read as Singleton&lt;T&gt;.Instance.
 /// </summary>
-public class Mingleton<T> : MonoBehaviour where T : MonoBehaviour
+public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
     public static T Instance { get; protected set; }
 
