@@ -33,14 +33,14 @@ public class CharacterInput : MonoBehaviour
             {
                 case Inputs.Move_Horizontal:
                 case Inputs.Move_Vertical:
-                    _inputs.Add((Inputs) i, new FloatInput(0));
+                    _inputs.Add(curInput, new FloatInput(0));
                     break;
 
                 case Inputs.Jump:
                 case Inputs.Block:
                 case Inputs.Attack:
                 case Inputs.Projectile:
-                    _inputs.Add((Inputs)i, new BoolInput(false));
+                    _inputs.Add(curInput, new BoolInput(false));
                     break;
 
                 // A new enum value needs a case here. Otherwise it gets no entry, and GetValue

@@ -59,11 +59,11 @@ public class CharacterManager : Singleton<CharacterManager>
     public void RegisterCharacter(PlayerController pc, bool nonInteractible = false)
     {
         // The group comes from the flag first, then from IsHuman. IsEnemy files the fighter as
-        // BadGuy (1) or GoodGuy (0), matching the PlayerType order.
-        _characterRegistry[(PlayerRace) ((nonInteractible) ? ((int) PlayerRace.NonInteractible)
-            : ((pc.IsHuman) ? ((int) PlayerRace.Human)
-            : ((int) PlayerRace.AI)))]
-                [(PlayerType) ((pc.IsEnemy) ? 1 : 0)]
+        // BadGuy, else GoodGuy.
+        _characterRegistry[nonInteractible ? PlayerRace.NonInteractible
+            : (pc.IsHuman ? PlayerRace.Human
+            : PlayerRace.AI)]
+                [pc.IsEnemy ? PlayerType.BadGuy : PlayerType.GoodGuy]
             .Add(pc);
     }
 
@@ -126,7 +126,7 @@ public class CharacterManager : Singleton<CharacterManager>
             {
                 if (nonInteractible)
                 {
-                    closest = closest = ClosestFromList(me, _characterRegistry[PlayerRace.NonInteractible][PlayerType.BadGuy], closest, 0, true);
+                    closest = ClosestFromList(me, _characterRegistry[PlayerRace.NonInteractible][PlayerType.BadGuy], closest, 0, true);
                 }
             }
         }
