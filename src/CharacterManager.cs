@@ -93,32 +93,32 @@ public class CharacterManager : Singleton<CharacterManager>
         PlayerController closest = null;
         _closestValue = float.PositiveInfinity;
         // For each race group
-        foreach (KeyValuePair<PlayerRace, Dictionary<PlayerType, List<PlayerController>>> entry1 in _characterRegistry)
+        foreach (KeyValuePair<PlayerRace, Dictionary<PlayerType, List<PlayerController>>> raceGroup in _characterRegistry)
         {
             // Normal searches skip the non-interactible group entirely.
-            if(nonInteractible == false && entry1.Key != PlayerRace.NonInteractible)
+            if(nonInteractible == false && raceGroup.Key != PlayerRace.NonInteractible)
             {
                 // For each party group
-                foreach (KeyValuePair<PlayerType, List<PlayerController>> entry2 in entry1.Value)
+                foreach (KeyValuePair<PlayerType, List<PlayerController>> sideGroup in raceGroup.Value)
                 {
-                    if (entry2.Key == pt)
+                    if (sideGroup.Key == pt)
                     {
                         // Index 0 is measured on its own here, while ClosestFromList starts from
                         // index 1 by default.
-                        if (entry2.Value.Count > 0)
+                        if (sideGroup.Value.Count > 0)
                         {
-                            if (entry2.Value[0] != me)
+                            if (sideGroup.Value[0] != me)
                             {
-                                float tmpDist = Vector3.Distance(me.transform.position, entry2.Value[0].transform.position);
+                                float tmpDist = Vector3.Distance(me.transform.position, sideGroup.Value[0].transform.position);
                                 if (tmpDist < _closestValue)
                                 {
-                                    closest = entry2.Value[0];
+                                    closest = sideGroup.Value[0];
                                     _closestValue = tmpDist;
                                 }
                             }
 
                         }
-                        closest = ClosestFromList(me, entry2.Value, closest);
+                        closest = ClosestFromList(me, sideGroup.Value, closest);
                     }
                 }
             }
