@@ -43,20 +43,20 @@ public class EnemyHitPlayerTest : MonoBehaviour {
             DamageReporter dr = collision.collider.GetComponent<DamageReporter>();
             if (dr != null)
             {
-                Vector3 hP = Vector3.zero;
-                Vector3 n = Vector3.zero;
+                Vector3 hitPoint = Vector3.zero;
+                Vector3 normal = Vector3.zero;
                 // Takes the first contact on the struck collider; setting i ends the loop. With no
                 // match, zero vectors are passed.
                 for (int i = 0; i < collision.contacts.Length; i++)
                 {
                     if (collision.contacts[i].otherCollider == collision.collider)
                     {
-                        hP = collision.contacts[i].point;
-                        n = collision.contacts[i].normal;
+                        hitPoint = collision.contacts[i].point;
+                        normal = collision.contacts[i].normal;
                         i = collision.contacts.Length;
                     }
                 }
-                dr.Damage(hP, n);
+                dr.Damage(hitPoint, normal);
             }
         }
     }
